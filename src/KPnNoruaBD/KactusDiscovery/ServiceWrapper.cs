@@ -1,0 +1,20 @@
+namespace KactusDiscovery {
+    using System.ServiceModel;
+    
+    
+    /// <summary>
+    /// Envoltura del canal WCF hacia el servidor de aplicaciones Kactus
+    /// </summary>
+    public class ServiceWrapper<T> {
+        
+        // Canal creado por la fabrica
+        public T Channel { get; private set; }
+        
+        // valueA: servidor, valueB: puerto
+        public ServiceWrapper(string valueA, string valueB) {
+            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
+                new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name));
+            this.Channel = factory.CreateChannel();
+        }
+    }
+}
