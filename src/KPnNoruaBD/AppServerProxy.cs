@@ -239,12 +239,12 @@ namespace KPnNoruaBD {
             catch (System.ServiceModel.CommunicationException Excepcion) {
                 p_data_out = 0;
                 p_txtError = Excepcion.Message;
-                return 0;
+                return 1;
             }
             catch (System.TimeoutException TimeoutException) {
                 p_data_out = 0;
                 p_txtError = TimeoutException.Message;
-                return 0;
+                return 1;
             }
             catch (System.Exception Excepcion) {
                 throw new System.Runtime.InteropServices.COMException(Excepcion.Message);

@@ -177,10 +177,13 @@ namespace KPnNoruaBD.Tests {
         [Fact]
         public void Tras_reiniciar_el_servidor_reconecta_o_avisa_la_inactividad() {
             using (AppServerProxy proxy = Ingresar("ana"))
-            using (AppServerProxy otro = Ingresar("ana")) {
+            using (AppServerProxy otro = Ingresar("ana"))
+            using (AppServerProxy tercero = Ingresar("ana")) {
                 this.servidor.Reiniciar();
                 object data_out;
                 string stError;
+                Assert.Equal(1, tercero.ProgramLogin(new object[] { "ana", "clave" }, out data_out, out stError));
+                Assert.NotEqual("", stError);
                 Assert.Equal(0, proxy.EjecutarSQL(new object[] { "select 2" }, out data_out, out stError));
                 Assert.Equal(new object[] { null, "select 2" }, (object[])data_out);
                 COMException error = Assert.Throws<COMException>(() => otro.BuscarFechaServidor());
