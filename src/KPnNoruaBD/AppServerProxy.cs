@@ -19,15 +19,15 @@ namespace KPnNoruaBD {
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_puerto;
         
         // Constructor
         public AppServerProxy() {
         }
         
         private void InicializaServer() {
-            this.Set_Appserver(this.g_valueA, this.g_valueB);
+            this.Set_Appserver(this.g_servidor, this.g_puerto);
             if ((this.ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) == 1)) {
                 throw new System.Runtime.InteropServices.COMException(this.g_Txterror);
             }
@@ -36,11 +36,11 @@ namespace KPnNoruaBD {
         #region "Propiedades"
         
         // Configuracion del canal WCF 
-        public void Set_Appserver(string valueA, string valueB) {
-            g_valueA = valueA;
-            g_valueB = valueB;
+        public void Set_Appserver(string servidor, string puerto) {
+            g_servidor = servidor;
+            g_puerto = puerto;
             KactusDiscovery.ServiceWrapper<KPnNoruaBD.ServiceReference.IAppServerService> cChanngel =
-                new KactusDiscovery.ServiceWrapper<KPnNoruaBD.ServiceReference.IAppServerService>(valueA, valueB);
+                new KactusDiscovery.ServiceWrapper<KPnNoruaBD.ServiceReference.IAppServerService>(servidor, puerto);
             this.com = cChanngel.Channel;
         }
 

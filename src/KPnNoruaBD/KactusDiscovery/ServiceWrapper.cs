@@ -10,10 +10,9 @@ namespace KactusDiscovery {
         // Canal creado por la fabrica
         public T Channel { get; private set; }
         
-        // valueA: servidor, valueB: puerto
-        public ServiceWrapper(string valueA, string valueB) {
+        public ServiceWrapper(string servidor, string puerto) {
             ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-                new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name));
+                new EndpointAddress("net.tcp://" + servidor + ":" + puerto + "/" + typeof(T).Name));
             this.Channel = factory.CreateChannel();
         }
     }
