@@ -39,9 +39,7 @@ namespace KPnNoruaBD {
         public void Set_Appserver(string servidor, string puerto) {
             g_servidor = servidor;
             g_puerto = puerto;
-            KactusDiscovery.ServiceWrapper<KPnNoruaBD.ServiceReference.IAppServerService> cChanngel =
-                new KactusDiscovery.ServiceWrapper<KPnNoruaBD.ServiceReference.IAppServerService>(servidor, puerto);
-            this.com = cChanngel.Channel;
+            this.com = new KactusDiscovery.ServiceWrapper<KPnNoruaBD.ServiceReference.IAppServerService>(servidor, puerto).Channel;
         }
 
         // Metodo que maneja la falla del canal
