@@ -337,10 +337,8 @@ namespace KPnNoruaBD {
         
         public int GenerarRMT(object pDataIN) {
             try {
-                object[] pArrPrograma2 = ((object[]) (pDataIN));
-                int returner;
-                returner = this.com.GenerarRMT(pArrPrograma2);
-                return returner;
+                object[] data_in = ((object[]) (pDataIN));
+                return this.com.GenerarRMT(data_in);
             }
             catch (System.ServiceModel.FaultException Excepcion) {
                 throw new System.Runtime.InteropServices.COMException(Excepcion.Message);
@@ -358,8 +356,8 @@ namespace KPnNoruaBD {
         
         public void AsignaEmpresa(object pDataIN) {
             try {
-                object[] pArrPrograma2 = ((object[]) (pDataIN));
-                this.com.AsignaEmpresa(pArrPrograma2);
+                object[] data_in = ((object[]) (pDataIN));
+                this.com.AsignaEmpresa(data_in);
             }
             catch (System.ServiceModel.FaultException Excepcion) {
                 throw new System.Runtime.InteropServices.COMException(Excepcion.Message);
@@ -376,12 +374,12 @@ namespace KPnNoruaBD {
         }
         
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError) {
-            object[] pArrPrograma2;
+            object[] data_in;
             object[] data_out;
             int returner;
             try {
-                pArrPrograma2 = ((object[]) (pDataIN));
-                returner = this.com.EjecutarSQL(pArrPrograma2, out data_out, out pStError);
+                data_in = ((object[]) (pDataIN));
+                returner = this.com.EjecutarSQL(data_in, out data_out, out pStError);
                 pDataOUT = data_out;
                 return returner;
             }
@@ -390,15 +388,15 @@ namespace KPnNoruaBD {
             }
             catch (System.ServiceModel.CommunicationException) {
                 this.InicializaServer();
-                pArrPrograma2 = ((object[]) (pDataIN));
-                returner = this.com.EjecutarSQL(pArrPrograma2, out data_out, out pStError);
+                data_in = ((object[]) (pDataIN));
+                returner = this.com.EjecutarSQL(data_in, out data_out, out pStError);
                 pDataOUT = data_out;
                 return returner;
             }
             catch (System.TimeoutException) {
                 this.InicializaServer();
-                pArrPrograma2 = ((object[]) (pDataIN));
-                returner = this.com.EjecutarSQL(pArrPrograma2, out data_out, out pStError);
+                data_in = ((object[]) (pDataIN));
+                returner = this.com.EjecutarSQL(data_in, out data_out, out pStError);
                 pDataOUT = data_out;
                 return returner;
             }
